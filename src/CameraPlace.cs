@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class CameraPlace : MonoBehaviour {
+	[HideInInspector]
+	public Transform transform;
+	public Transform target;
+
+	void Awake() {
+		Init();
+	}
+
+	void Init() {
+		transform = GetComponent<Transform>();
+	}
+
+}
