@@ -28,8 +28,8 @@ namespace Cowmets
 
 			// The two tracks are linked: alpha 1 gives the main track 0 dB and the chase track -80
 			// dB, and each crossfade takes 0.5 seconds.
-			mixer.SetFloat ("MainVolume", Mathf.Lerp (-80, 0, 1 - alpha));
-			mixer.SetFloat ("ChaseVolume", Mathf.Lerp (-80, 0, alpha));
+			mixer.SetFloat ("MainVolume", Mathf.Lerp (-80, 0, alpha));
+			mixer.SetFloat ("ChaseVolume", Mathf.Lerp (-80, 0, 1 - alpha));
 		}
 
 		public void SetNormal (bool value)

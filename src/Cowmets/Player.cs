@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
-using Remix;
 using Cowmets;
 using Utils;
 

@@ -1,7 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
-using Remix;
-using UnityEngine.Rendering;
 using Cowmets;
 using Utils;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using Remix;
 using Cowmets;
 using Utils;
 namespace Cowmets
