@@ -20,6 +20,9 @@ namespace UnityEngine {
 		public override bool Equals(object o) => o is Object other ? this == other : o == null && destroyed;
 		public override int GetHashCode() => base.GetHashCode();
 
+		/// <summary>The components of that type on active objects, in the order the objects were made.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Component => Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
+
 		internal Object Copy() => (Object)MemberwiseClone();
 
 		public static void Destroy(Object o) {
