@@ -11,7 +11,7 @@ using Utils;
 public static class Scene {
 	public const string Name = "Cowmets";
 	public const float PlanetRadius = 30;
-	static readonly AudioMixer music = new AudioMixer("Music");
+	public static readonly AudioMixer Music = new AudioMixer("Music");
 
 	/// <summary>Registers the scene (index 0), its layer and the "UtilityCanvas" prefab with the stand-in.</summary>
 	public static void Register() {
@@ -265,7 +265,7 @@ public static class Scene {
 		// The managers, last, since their Awake reads the objects above.
 		var managers = Make("Managers", null, Vector3.zero);
 		managers.AddComponent<CameraManager>().defaultPlace = menuView;
-		managers.AddComponent<MusicManager>().mixer = music;
+		managers.AddComponent<MusicManager>().mixer = Music;
 		Sound(Make("Main Music", managers.transform, Vector3.zero), "main music", 1, true);
 		Sound(Make("Chase Music", managers.transform, Vector3.zero), "chase music", 1, true);
 		managers.AddComponent<InteractionManager>().slider = sensitivity;
