@@ -251,6 +251,7 @@ public class JobTests {
 		int points = (int)((cow.boid.difficulty + 1) * 525);
 		Game.Seconds(3.9f);
 		Assert.Equal(0, ScoreManager.instance.score);
+		Assert.True(Vector3.Distance(At("Horsemet Place"), Horsemet.instance.transform.position) < 1);
 		Game.Seconds(0.2f);
 		Assert.Equal(points, ScoreManager.instance.score);
 		Assert.Equal(At("Pen View"), Game.Camera);

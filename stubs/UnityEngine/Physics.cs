@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Acceleration, VelocityChange }
 
 	public class Rigidbody : Component {
 		public Vector3 velocity;
@@ -16,7 +16,6 @@ namespace UnityEngine {
 			if (isKinematic) return;
 			if (mode == ForceMode.Force) velocity += force * (Time.fixedDeltaTime / mass);
 			else if (mode == ForceMode.Acceleration) velocity += force * Time.fixedDeltaTime;
-			else if (mode == ForceMode.Impulse) velocity += force / mass;
 			else velocity += force;
 		}
 	}
