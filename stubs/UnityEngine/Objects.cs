@@ -39,9 +39,7 @@ namespace UnityEngine {
 
 		/// <summary>Keeps the root of the object's hierarchy across scene loads.</summary>
 		public static void DontDestroyOnLoad(Object o) {
-			var t = o is GameObject go ? go.transform : ((Component)o).transform;
-			while (t.parent != null) t = t.parent;
-			t.gameObject.persistent = true;
+			(o is GameObject go ? go.transform : ((Component)o).transform).root.gameObject.persistent = true;
 		}
 
 		/// <summary>Copies a prefab's objects and components, points references inside it at the copies, and wakes them.</summary>
@@ -157,6 +155,7 @@ namespace UnityEngine {
 			}
 		}
 
+		public Transform root => parent == null ? this : parent.root;
 		public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
 
 		public Vector3 position {
