@@ -400,6 +400,12 @@ public class JobTests {
 		Assert.Equal(At("Pen View"), Game.Camera);
 		CameraManager.instance.SetDefaultCamera(true);
 		Assert.Equal(At("Menu View"), Game.Camera);
+		CameraManager.instance.SetCamera(pen, false, 1);
+		Game.Frames(5);
+		CameraManager.instance.SetDefaultCamera(true);
+		Game.Named("Menu View").transform.position += Vector3.up;
+		Game.Frames(1);
+		Assert.Equal(At("Menu View"), Game.Camera);
 	}
 
 	[Fact]

@@ -44,6 +44,7 @@ namespace Cowmets {
 			// restarted.
 			if (actualPlace != targetPlace) {
 				StopAllCoroutines(); // Stop any previous assigned camera place
+				this.inMotion = false;
 				if (immediate) {
 					this.mainCamera.position = targetPlace.transform.position;
 					this.mainCamera.rotation = targetPlace.transform.rotation;
