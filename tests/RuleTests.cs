@@ -161,5 +161,11 @@ public class RuleTests {
 		wall.AddComponent<SphereCollider>().radius = 1;
 		Game.Seconds(0.5f);
 		Assert.True(Vector3.Distance(Game.Camera, player.position) < free - 2);
+		Game.Run("axis Horizontal 1");
+		for (int i = 0; i < 60; i++) {
+			wall.transform.position = player.position + player.up * 3.9f - player.forward * 3.5f;
+			Game.Frames(1);
+		}
+		Assert.True(Vector3.Distance(Game.Camera, wall.transform.position) > 1);
 	}
 }

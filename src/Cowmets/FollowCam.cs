@@ -43,16 +43,14 @@ namespace Cowmets {
 			Vector3 _Dir = Quaternion.AngleAxis(Mathf.Lerp(targetAngles.x, targetAngles.y, targetAngleAlpha), target.right) * - target.forward;
 			Ray _Ray = new Ray(_Look, _Dir);
 			RaycastHit _Hit;
-			float _ClampedDistance = 0;
-			// A 0.2 sphere cast stops the camera before walls on layerMask.
-			if (Physics.SphereCast(_Ray, 0.2f, out _Hit, targetDistance, layerMask)) {
+			float _ClampedDistance = targetDistance * (1.0f + Mathf.InverseLerp(0.0f, maxSpeed, speed) * speedMultiplier);
+			// A 0.2 sphere cast stops the camera before walls on layerMask, also when speed pushes it out.
+			if (Physics.SphereCast(_Ray, 0.2f, out _Hit, _ClampedDistance, layerMask)) {
 				_ClampedDistance = _Hit.distance;
-			} else {
-				_ClampedDistance = targetDistance;
 			}
 			// The camera moves in fast (rate 20) and eases out slowly (rate 4), so it never clips
 			// through walls.
-			safeDistance = Mathf.Lerp(safeDistance, _ClampedDistance * (1.0f + Mathf.InverseLerp(0.0f, maxSpeed, speed) * speedMultiplier), Time.deltaTime * (safeDistance < _ClampedDistance ? 4 : 20));
+			safeDistance = Mathf.Lerp(safeDistance, _ClampedDistance, Time.deltaTime * (safeDistance < _ClampedDistance ? 4 : 20));
 			// In edit mode the fixed targetDistance is used, so placement stays steady.
 			transform.position = _Look + _Dir * (Application.isPlaying ? safeDistance : targetDistance);
 			transform.rotation = Quaternion.LookRotation(-_Dir, target.up);
