@@ -84,6 +84,12 @@ public class RuleTests {
 		Assert.Contains("BestScore=30", File.ReadAllText(Game.Prefs));
 		scores.Add(-20);
 		Assert.Contains("BestScore=30", File.ReadAllText(Game.Prefs));
+		Game.Seconds(1);
+		scores.Add(525);
+		Game.Frames(5);
+		scores.Add(525);
+		Game.Seconds(3);
+		Assert.Equal(1060, scores.visualizedScore);
 	}
 
 	[Fact]

@@ -54,12 +54,12 @@ namespace Cowmets {
         }
 
         /// <summary>
-        /// Counts the shown score from its current value to value more in 15 steps, each wait 1.2
+        /// Counts the shown score from its current value to the score in 15 steps, each wait 1.2
         /// times longer; adding 30 from 0 shows 0, 2, 4 and so on before settling on 30.
         /// </summary>
         private System.Collections.IEnumerator SetCashAnim(int value, float delay = 0f) {
             var startValue = visualizedScore;
-            var endValue = startValue + value;
+            var endValue = score;
 
             yield return new WaitForSeconds(delay);
 
