@@ -336,6 +336,13 @@ public class JobTests {
 		Game.Seconds(1.1f);
 		Assert.Equal(1, AudioListener.volume);
 		Assert.Null(Game.Named("Fade"));
+
+		CowmetsMenuManager.instance.Endgame();
+		Game.Run("click Menu");
+		Game.Seconds(1.05f);
+		Game.Seconds(1.1f, 30);
+		Assert.Equal(1, AudioListener.volume);
+		Assert.Null(Game.Named("Fade"));
 	}
 
 	class Lamp : InteractableObject {

@@ -45,16 +45,15 @@ namespace UIManager {
 
         /// <summary>
         /// Ramps the listener volume toward full while fading in and toward silence while fading
-        /// out, at one unit per duration; with duration 1 and a 0.02 fixed step, that is 50 frames.
+        /// out, at one unit per duration in seconds, so each ramp ends with its wait.
         /// </summary>
         public void Update() {
             if (getIn && alphaVolume < 1)
-                alphaVolume += Time.fixedDeltaTime / duration;
+                alphaVolume = Mathf.Clamp01(alphaVolume + Time.deltaTime / duration);
             else if (!getIn && alphaVolume > 0)
-                alphaVolume -= Time.fixedDeltaTime / duration;
+                alphaVolume = Mathf.Clamp01(alphaVolume - Time.deltaTime / duration);
 
-            // SmoothStep eases the volume curve; alphaVolume may overshoot 1 or drop below 0 by
-            // one step, which SmoothStep clamps.
+            // SmoothStep eases the volume curve.
             AudioListener.volume = Mathf.SmoothStep(0, 1, alphaVolume);
         }
 
