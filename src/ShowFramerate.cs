@@ -18,12 +18,12 @@ public class ShowFramerate : MonoBehaviour {
     }
 
     /// <summary>
-    /// Averages instantaneous frame rate over each interval; scaling by timeScale makes a paused
+    /// Averages instantaneous frame rate over each interval of real time; scaling by timeScale makes a paused
     /// game read zero.
     /// </summary>
     private void Update() {
-        timeleft -= Time.deltaTime;
-        accum += Time.timeScale / Time.deltaTime;
+        timeleft -= Time.unscaledDeltaTime;
+        accum += Time.timeScale / Time.unscaledDeltaTime;
         ++frames;
 
         if (timeleft <= 0) {
