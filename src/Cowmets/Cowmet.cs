@@ -60,9 +60,8 @@ namespace Cowmets {
 		}
 
 		void Update() {
-			// Counts down by the fixed step rather than the frame time, so the moo interval in
-			// real seconds follows the frame rate.
-			timerToMoo = timerToMoo - Time.fixedDeltaTime;
+			// Counts down by the frame time, so the moo interval is in seconds at any frame rate.
+			timerToMoo = timerToMoo - Time.deltaTime;
 			if (actualStatus != Status.grounded && boid && boid.playerProximity && timerToMoo <= 0.0f && !audioSource.isPlaying) {
 				PlaySoundMoo();
 				timerToMoo = UnityEngine.Random.Range(3.0f, 6.0f);
