@@ -18,8 +18,8 @@ public class ShowFramerate : MonoBehaviour {
     }
 
     /// <summary>
-    /// Averages instantaneous frame rate over each interval of real time; scaling by timeScale makes a paused
-    /// game read zero.
+    /// Averages instantaneous frame rate over each interval of real time; scaling by timeScale
+    /// makes a paused game read zero.
     /// </summary>
     private void Update() {
         timeleft -= Time.unscaledDeltaTime;
