@@ -30,7 +30,7 @@ namespace Cowmets
 		InteractableObject nearestInteractableObject;
 		public List<InteractableObject> interactableObjects = new List<InteractableObject> ();
 		public static InteractionManager instance = null;
-		float minInteractionDistance = 6f;
+		float maxInteractionDistance = 6f;
 		float maxInteractionAngle = 100f;
 		// Use this for initialization
 		void Awake ()
@@ -133,7 +133,7 @@ namespace Cowmets
 
 					// An object is a candidate only within 6 units and within 100 degrees of the
 					// player's facing.
-					if (angle <= maxInteractionAngle && distance <= minInteractionDistance) {
+					if (angle <= maxInteractionAngle && distance <= maxInteractionDistance) {
 						// A minDistance of -1 means no candidate has been found yet.
 						if ((minDistance < 0) || (distance < minDistance)) {
 							minDistance = distance;

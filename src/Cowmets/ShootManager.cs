@@ -16,7 +16,7 @@ namespace Cowmets
 		Transform mainCamera;
 		bool interactionEnabled;
 
-		float minShootDistance = 100;
+		float maxShootDistance = 100;
 		public bool hooked;
 
 		int layerMask;
@@ -80,7 +80,7 @@ namespace Cowmets
 				Ray cameraRay = new Ray (mainCamera.position, mainCamera.forward);
 				RaycastHit hit;
 				// SphereCast of radius 1 up to 100 units, testing only the Cowmets layer.
-				if (Physics.SphereCast (cameraRay, 1, out hit, minShootDistance, layerMask)) {
+				if (Physics.SphereCast (cameraRay, 1, out hit, maxShootDistance, layerMask)) {
 					crossMat.SetColor ("_TintColor", Color.green);
 					if (InteractionManager.fire1Down) {
 						pickedCowmet = hit.transform.GetComponent<Cowmet> ();
