@@ -14,7 +14,7 @@ namespace Cowmets
 		public Animator crossAnimator;
 		public Material crossMat;
 		Transform mainCamera;
-		bool interactionEnabled;
+		bool aiming;
 
 		float maxShootDistance = 100;
 		public bool hooked;
@@ -67,8 +67,8 @@ namespace Cowmets
 				laserBeam.SetColor (c);
 			}
 			if (InteractionManager.fire2 && !hooked) {
-				if (!interactionEnabled) {
-					interactionEnabled = true;
+				if (!aiming) {
+					aiming = true;
 					crossAnimator.SetBool ("IsOpen", true);
 					WalkMotion.instance.SetBool ("Point", true);
 					aim.Play ();
@@ -100,8 +100,8 @@ namespace Cowmets
 				}
 
 			} else {
-				if (interactionEnabled) {
-					interactionEnabled = false;
+				if (aiming) {
+					aiming = false;
 					crossAnimator.SetBool ("IsOpen", false);
 					if (!hooked) {
 						WalkMotion.instance.SetBool ("Point", false);
