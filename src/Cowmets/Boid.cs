@@ -148,7 +148,7 @@ namespace Cowmets {
 					// the cow is captured; at 0 or below the lasso is released.
 					this.resistance += (distancingPower + directionPower) * Time.deltaTime;
 
-					if (this.instaCatch || resistance > 20.0f) {
+					if (this.instaCatch || resistance > maxResistance) {
 						CapturePlace.instance.Set(cowmet);
 					} else if (this.resistance <= 0.0f) {
 						ShootManager.instance.Release();
