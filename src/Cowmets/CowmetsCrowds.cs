@@ -66,7 +66,7 @@ namespace Cowmets {
 				}
 				return (n.transform.position - boid.transform.position) / 10.0f;
 			} else {
-				cohesionVector = cohesionVector / (float)num;
+				cohesionVector = cohesionVector / num;
 				return (cohesionVector - boid.transform.position) / 100.0f;
 			}
 		}
@@ -107,7 +107,7 @@ namespace Cowmets {
 				return Utils.Values.zero;
 			}
 
-			vector = vector / (float)num;
+			vector = vector / num;
 
 			return (vector - boid.velocity) / 100.0f;
 		}
