@@ -68,7 +68,6 @@ namespace Cowmets {
 			Vector3 actualPosition = this.mainCamera.position;
 			Quaternion actualRotation = this.mainCamera.rotation;
 			float alpha = 0.0f;
-			float time = Time.time;
 			while(alpha < 1.0f) {
 				// Yields before the first step, so the first frame still shows the start pose.
 				yield return null;

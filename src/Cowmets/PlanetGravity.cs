@@ -52,7 +52,6 @@ namespace Cowmets
 			if (planet) {
 
 				Vector3 _normal = (transform.position - planet.transform.position).normalized;
-				Vector3 _forward = Vector3.ProjectOnPlane (transform.forward, _normal).normalized;
 				transform.position = planet.transform.position + _normal * planet.Radius;
 			}
 		}
