@@ -53,13 +53,13 @@ namespace Cowmets
 			label.text = "Well then, get on your horsemet, take out your lariat gun and show me what you've got!";
 			bobAnim.SetTrigger ("Next");
 
+			// The second line gets 1.8 times the normal wait, since it is the longest.
 			yield return new WaitForSeconds (waitTime * 1.8f);
 			label.text = string.Empty;
 			yield return new WaitForSeconds (0.2f);
 			label.text = "Let's see if you can get me 6 decent cowmets!";
 			bobAnim.SetTrigger ("Next");
 
-			// The second line gets 1.8 times the normal wait, since it is the longest.
 			yield return new WaitForSeconds (waitTime);
 			StartGame ();
 		}
