@@ -210,7 +210,7 @@ public static class Scene {
 
 		var sky = Make("Sky", null, Vector3.zero).AddComponent<CenterToObject>();
 		sky.target = camera.transform;
-		sky.sky = Make("Stars", sky.transform, Vector3.zero).transform;
+		sky.sky = Make("Stars", sky.gameObject.transform, Vector3.zero).transform;
 		Draw(sky.sky.gameObject, "Stars");
 		sky.autoRotation = 2;
 

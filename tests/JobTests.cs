@@ -386,6 +386,7 @@ public class JobTests {
 		Vector3 turned = stars.forward;
 		Game.Seconds(1);
 		Assert.Equal(Game.Camera, At("Sky"));
+		Assert.Equal(Game.Camera, stars.position);
 		Assert.InRange(Vector3.Angle(turned, stars.forward), 1.9f, 2.1f);
 		var bob = Game.Named("Bob").transform;
 		Assert.True(Vector3.Angle(bob.forward, Game.Camera - bob.position) < 0.5f);
